@@ -194,7 +194,7 @@ public class ClsGeneralTests
                 if (line == "DATA")
                 {
                     writer.WriteLine("354 send");
-                    for (line = reader.ReadLine(); line != "."; line = reader.ReadLine())
+                    for (line = reader.ReadLine(); line != null && line != "."; line = reader.ReadLine())
                     {
                         data.AppendLine(line);
                     }
