@@ -31,7 +31,7 @@ public class ClsConfig
         }
 
 
-        FileStream fs;
+        FileStream fs = null;
         StreamReader sr;
         string line = "";
         if (ConfigList == null)
@@ -58,7 +58,7 @@ public class ClsConfig
 						    {
 						    if(words[0].Trim()!="" && words[1].Trim()!="")
 						    {
-							    ConfigList.Add(words[0].ToUpper().Trim(), words[1].Trim());
+							    ConfigList[words[0].ToUpper().Trim()] = words[1].Trim();
 						    }
 						    }
 				    }
@@ -70,6 +70,8 @@ public class ClsConfig
         }
         finally
         {
+            if (fs != null)
+                fs.Close();
             fs = null;
             sr = null;
          

@@ -691,6 +691,10 @@ public class ClsGeneral
         }
         finally
         {
+            if (MyMessage != null)
+                MyMessage.Attachments.Dispose();
+            if (MySmtp != null)
+                MySmtp.Dispose();
             MyMessage = null;
             MySmtp = null;
 
@@ -790,7 +794,7 @@ public class ClsGeneral
 
       public static string ReadFile(string filename, string field)
       {
-          FileStream fs;
+          FileStream fs = null;
           StreamReader sr;
           string line = "";
           try
@@ -820,6 +824,8 @@ public class ClsGeneral
           }
           finally
           {
+              if (fs != null)
+                  fs.Close();
               fs = null;
               sr = null;
           }

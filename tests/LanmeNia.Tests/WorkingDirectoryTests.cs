@@ -56,6 +56,10 @@ public class WorkingDirectoryTests : IDisposable
         Assert.Equal("a@b.c", ClsConfig.ConfigList["MAILFROM"]);
         Assert.Equal("25", ClsConfig.ConfigList["PORT"]);
 
+        File.WriteAllText(SettingsFile, "port|#|25\nPort|#|26\n");
+        Assert.True(ClsConfig.ConfigReadFile());
+        Assert.Equal("26", ClsConfig.ConfigList["PORT"]);
+
         File.WriteAllText(SettingsFile, "only text\n");
         Assert.False(ClsConfig.ConfigReadFile());
     }
