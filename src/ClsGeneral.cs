@@ -253,7 +253,7 @@ public class ClsGeneral
     public static string Decrypt(string input)
     {
 
-        String[] input_bytes = input.Split(Convert.ToChar(","));
+        String[] input_bytes = input.Split(',');
 
         if (input_bytes.Length <= 1)
         {
@@ -616,7 +616,7 @@ public class ClsGeneral
 
                 if (TO.Length > 0)
                 {
-                    ToEmailId = TO.Trim().Split(Convert.ToChar(";"));
+                    ToEmailId = TO.Trim().Split(';');
                     foreach (string TOEMail in ToEmailId)
                     {
                         MyMessage.To.Add(TOEMail);
@@ -628,7 +628,7 @@ public class ClsGeneral
                 {
                     if (CCTO.Length > 0)
                     {
-                        ToEmailId = CCTO.Trim().Split(Convert.ToChar(";"));
+                        ToEmailId = CCTO.Trim().Split(';');
                     }
                     foreach (string CCEmail in ToEmailId)
                     {
@@ -640,7 +640,7 @@ public class ClsGeneral
                 {
                     if (BCCTO.Length > 0)
                     {
-                        ToEmailId = BCCTO.ToString().Trim().Split(Convert.ToChar(";"));
+                        ToEmailId = BCCTO.Trim().Split(';');
                     }
                     foreach (string BCCEmail in ToEmailId)
                     {
@@ -716,7 +716,7 @@ public class ClsGeneral
             {
                 for (int i = 0; i <= sField_Value_IsNum.Length - 1; i = i + 3)
                 {
-                    if (!sField_Value_IsNum[i + 1].ToString().Equals("0") && !sField_Value_IsNum[i + 1].ToString().Equals("'0'") && !sField_Value_IsNum[i + 1].ToString().Trim().Equals(string.Empty))
+                    if (!sField_Value_IsNum[i + 1].Equals("0") && !sField_Value_IsNum[i + 1].Equals("'0'") && !sField_Value_IsNum[i + 1].Trim().Equals(string.Empty))
                     {
                         if (sField_Value_IsNum[i + 2].ToUpper().Equals("TRUE"))
                         {
@@ -733,7 +733,7 @@ public class ClsGeneral
             {
                 for (int i = 0; i <= sField_Value_IsNum.Length - 1; i = i + 3)
                 {
-                    if (!sField_Value_IsNum[i + 1].ToString().Equals("0") && !sField_Value_IsNum[i + 1].ToString().Equals("'0'") && !sField_Value_IsNum[i + 1].ToString().Trim().Equals(string.Empty))
+                    if (!sField_Value_IsNum[i + 1].Equals("0") && !sField_Value_IsNum[i + 1].Equals("'0'") && !sField_Value_IsNum[i + 1].Trim().Equals(string.Empty))
                     {
                         sAndQry = sAndQry + TablePrefix + sField_Value_IsNum[i] + " IN " + sField_Value_IsNum[i + 1] + " " + QuerySeperator + " ";
                     }
@@ -770,7 +770,7 @@ public class ClsGeneral
          Guid g = Guid.NewGuid();
          foreach (byte b in g.ToByteArray())
          {
-             i *= ((int)b + 1);
+             i *= b + 1;
          }
          return string.Format("{0:x}", i - DateTime.Now.Ticks);
      }
