@@ -41,8 +41,6 @@ public class ClsConfig
         try
         {
             fs = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Read);
-            sr = new StreamReader(fs);
-
             using ( sr = new StreamReader(filename)) 
             {				
 			    while ( sr.Peek() >= 0 ) 

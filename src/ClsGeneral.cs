@@ -12,7 +12,6 @@ public class ClsGeneral
 {
     private static byte[] key = Encoding.ASCII.GetBytes("REPLACE_WITH_24_BYTE_KEY");
     private static byte[] iv = Encoding.ASCII.GetBytes("PLACE_IV");
-    private static string _KeyName = string.Empty;
     public static string LanmeNiaLog = "LanmeNia";
 
     public static bool IsDateValid(string MyDate)
@@ -290,9 +289,8 @@ public class ClsGeneral
         memstream.Read(bytepassword, 0, Convert.ToInt32(memstream.Length));
 
         cryptostream.Close();
-        UTF8Encoding utf8encoder1 = new UTF8Encoding();
 
-        return utf8encoder1.GetString(bytepassword);
+        return utf8encoder.GetString(bytepassword);
 
     }
 
@@ -355,8 +353,7 @@ public class ClsGeneral
 
     public static string ReadFile(string  FileName)
     {
-        string read = File.ReadAllText(FileName);
-         return read;
+         return File.ReadAllText(FileName);
     }
 
     public  static string InsertNewLine(int digits, string InputText, string CharName, bool IsInsert)
@@ -399,7 +396,7 @@ public class ClsGeneral
 
         try
         {
-            decimal r = decimal.Parse(Text);
+            decimal.Parse(Text);
             return true;
 
         }
@@ -417,7 +414,7 @@ public class ClsGeneral
             if (String.IsNullOrEmpty(Text))
                 return false;
 
-            decimal r = decimal.Parse(Text);
+            decimal.Parse(Text);
 
             if (Convert.ToDouble(Text) <= 0)
                 return false;
@@ -513,8 +510,7 @@ public class ClsGeneral
     cryptoStream.Close();
 
 
-    string oBytetoStr = System.Text.Encoding.Unicode.GetString(plainTextBytes, 0, decryptedByteCount);
-    return oBytetoStr;
+    return System.Text.Encoding.Unicode.GetString(plainTextBytes, 0, decryptedByteCount);
      }
 
     public static bool IsValidDate(string Date)
@@ -522,7 +518,7 @@ public class ClsGeneral
         try
         {
             string[] splitdate = Date.Split(Convert.ToChar(System.Configuration.ConfigurationSettings.AppSettings["DateSeperater"]));
-            DateTime dt = new DateTime(Convert.ToInt32(splitdate[2]), Convert.ToInt32(splitdate[0]), Convert.ToInt32(splitdate[1]));
+            new DateTime(Convert.ToInt32(splitdate[2]), Convert.ToInt32(splitdate[0]), Convert.ToInt32(splitdate[1]));
             return true;
         }
         catch
@@ -550,8 +546,6 @@ public class ClsGeneral
         string sFieldName = "";
         string sValue="";
 
-        string sInsQry = "";
-
         for (int i = 0; i <= sField_Value_IsNum.Length - 1; i = i + 3)
         {
             sFieldName = sFieldName + sField_Value_IsNum[i] + ",";
@@ -569,13 +563,11 @@ public class ClsGeneral
         sFieldName = sFieldName.Remove(sFieldName.LastIndexOf(","), 1);
         sValue = sValue.Remove(sValue.LastIndexOf(","), 1);
 
-        sInsQry = "Insert into " + sTablename_IN + " (" + sFieldName + ") values(" + sValue + ")";
-        return sInsQry;
+        return "Insert into " + sTablename_IN + " (" + sFieldName + ") values(" + sValue + ")";
     }
     public static string ReturnUpdateQuery(string sTablename_IN, string sConditionWithBrackets_IN, params string[] sField_Value_IsNum)
     {
         string sFieldValueComb = "";
-        string sUpdQry = "";
 
         
         for (int i = 0; i <= sField_Value_IsNum.Length-1; i = i + 3)
@@ -590,8 +582,7 @@ public class ClsGeneral
             }  
         }
         sFieldValueComb = sFieldValueComb.Remove(sFieldValueComb.LastIndexOf(","), 1);
-        sUpdQry = "Update " + sTablename_IN +" with (rowlock) Set " + sFieldValueComb + " Where " + sConditionWithBrackets_IN;
-        return sUpdQry;
+        return "Update " + sTablename_IN +" with (rowlock) Set " + sFieldValueComb + " Where " + sConditionWithBrackets_IN;
     }
     public static bool SendMyMail(string TO, string From, string Subject, string BCCTO, string CCTO, string Body, bool IsHTMLFormat, string EmailFromPwd, string SmtpServer, string SmtpPort, string EnableSsl,params string[] AttachmentPath)
     {
@@ -780,7 +771,6 @@ public class ClsGeneral
       public static string AddStringToLeft(string input,int len,string strtoadd)
       {
 
-            int inputlength = input.Length;
             if (input.Length < len)
             {
                 for (int i = input.Length; i < len; i++)
@@ -805,8 +795,6 @@ public class ClsGeneral
               }
 
               fs = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Read);
-              sr = new StreamReader(fs);
-
               using (sr = new StreamReader(filename))
               {
                   while (sr.Peek() >= 0)
