@@ -258,14 +258,14 @@ public class ClsGeneral
         {
             return string.Empty;
         }
-        byte[] b = new byte[input_bytes.Length];
-        Int64 x = 0;
-        foreach (string B in input_bytes)
+        byte[] cipherBytes = new byte[input_bytes.Length];
+        Int64 index = 0;
+        foreach (string number in input_bytes)
         {
-            if (!B.Equals(string.Empty))
+            if (!number.Equals(string.Empty))
             {
-                b[x] = Convert.ToByte(B);
-                x++;
+                cipherBytes[index] = Convert.ToByte(number);
+                index++;
             }
 
         }
@@ -279,7 +279,7 @@ public class ClsGeneral
         ICryptoTransform icrypt = tdescsp.CreateDecryptor(key, iv);
         MemoryStream memstream = new MemoryStream();
         CryptoStream cryptostream = new CryptoStream(memstream, icrypt, CryptoStreamMode.Write);
-        cryptostream.Write(b, 0, b.Length);
+        cryptostream.Write(cipherBytes, 0, cipherBytes.Length);
         cryptostream.FlushFinalBlock();
         memstream.Position = 0;
 
@@ -590,7 +590,7 @@ public class ClsGeneral
         SmtpClient MySmtp = null;
 
         MailAddress MyFrom = null;
-        string[] ToEmailId = null;
+        string[] EmailIds = null;
         Attachment mailAttach = null;
         System.Net.NetworkCredential SMTPCredentials;
 
@@ -607,37 +607,37 @@ public class ClsGeneral
 
                 if (TO.Length > 0)
                 {
-                    ToEmailId = TO.Trim().Split(';');
-                    foreach (string TOEMail in ToEmailId)
+                    EmailIds = TO.Trim().Split(';');
+                    foreach (string TOEMail in EmailIds)
                     {
                         MyMessage.To.Add(TOEMail);
                     }
-                    Array.Clear(ToEmailId, 0, ToEmailId.Length);
+                    Array.Clear(EmailIds, 0, EmailIds.Length);
                 }
 
                 if (CCTO.Equals(String.Empty) == false)
                 {
                     if (CCTO.Length > 0)
                     {
-                        ToEmailId = CCTO.Trim().Split(';');
+                        EmailIds = CCTO.Trim().Split(';');
                     }
-                    foreach (string CCEmail in ToEmailId)
+                    foreach (string CCEmail in EmailIds)
                     {
                         MyMessage.CC.Add(CCEmail);
                     }
-                    Array.Clear(ToEmailId, 0, ToEmailId.Length);
+                    Array.Clear(EmailIds, 0, EmailIds.Length);
                 }
                 if (BCCTO.Equals(String.Empty) == false)
                 {
                     if (BCCTO.Length > 0)
                     {
-                        ToEmailId = BCCTO.Trim().Split(';');
+                        EmailIds = BCCTO.Trim().Split(';');
                     }
-                    foreach (string BCCEmail in ToEmailId)
+                    foreach (string BCCEmail in EmailIds)
                     {
                         MyMessage.Bcc.Add(new MailAddress(BCCEmail));
                     }
-                    Array.Clear(ToEmailId, 0, ToEmailId.Length);
+                    Array.Clear(EmailIds, 0, EmailIds.Length);
                 }
 
             #region "Additional AttachmentPath"
@@ -690,7 +690,7 @@ public class ClsGeneral
             MySmtp = null;
 
             MyFrom = null;
-            ToEmailId = null;
+            EmailIds = null;
             mailAttach = null;
             SMTPCredentials = null;
         }
